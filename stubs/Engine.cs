@@ -56,11 +56,8 @@ namespace UnityEngine
             com.game.common.UnityMainActivity.payAnswer = com.game.common.UnityMainActivity.Unpaid;
         }
 
-        public static void Log(string message)
-        {
-            log.Add(message);
-            Console.WriteLine(message);
-        }
+        /// <summary>print and Debug.Log end here; the host shows them.</summary>
+        public static void Log(string message) { log.Add(message); }
 
         /// <summary>Loads scene index now, as the engine does at start.</summary>
         public static void Load(int index)
@@ -72,6 +69,7 @@ namespace UnityEngine
             try { scenes[index].Value(); }
             finally { building = false; }
             foreach (GameObject go in objects.Skip(first).Where(o => o.transform.parent == null).ToList()) Refresh(go);
+            Flush();
         }
 
         public static void LoadScene(int index) { loading = index; }
@@ -90,10 +88,12 @@ namespace UnityEngine
             messages.Add(new[] { objectName, method, argument });
         }
 
-        /// <summary>Calls method on every behaviour of go that has it, as SendMessage does.</summary>
-        public static void Send(GameObject go, string method, object argument = null)
+        /// <summary>Calls method on every behaviour of go that has it, as SendMessage does; false when none has it.</summary>
+        public static bool Send(GameObject go, string method, object argument = null)
         {
-            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Call(b, method, argument);
+            bool found = false;
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) found |= Call(b, method, argument);
+            return found;
         }
 
         public static void Run(float seconds, float step = 0.02f)
@@ -131,14 +131,19 @@ namespace UnityEngine
             }
             Input.down = new bool[3];
             Input.key = KeyCode.None;
-            foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
-            destroyQueue.Clear();
+            Flush();
             if (loading >= 0)
             {
                 int index = loading;
                 loading = -1;
                 Load(index);
             }
+        }
+
+        static void Flush()
+        {
+            foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
+            destroyQueue.Clear();
         }
 
         internal static void Resume(Timer r)
@@ -264,11 +269,13 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { argument });
+                Type p = m.GetParameters().Length == 0 ? null : m.GetParameters()[0].ParameterType;
+                if (p != null && argument != null && !p.IsInstanceOfType(argument)) argument = Convert.ChangeType(argument, p);
+                m.Invoke(b, p == null ? null : new[] { argument });
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Log("Exception: " + e.InnerException);
+                Log("Exception: " + (e.InnerException ?? e));
             }
             return true;
         }

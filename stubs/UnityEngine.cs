@@ -81,10 +81,12 @@ namespace UnityEngine
             Engine.Refresh(this);
             return c;
         }
+        /// <summary>The first active object of that name, looking in the loaded scene before the objects kept across loads.</summary>
         public static GameObject Find(string name)
         {
-            return Engine.objects.Find(o => !o.destroyed && o.name == name && o.activeInHierarchy);
+            return Engine.objects.Where(o => !o.destroyed && o.name == name && o.activeInHierarchy).OrderBy(o => Root(o).keep).FirstOrDefault();
         }
+        static GameObject Root(GameObject o) { return o.transform.parent == null ? o : Root(o.transform.parent.gameObject); }
     }
 
     public class Component : Object

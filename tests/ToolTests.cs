@@ -10,21 +10,16 @@ using Xunit;
 /// <summary>T1-T3 and L1: the editor helpers, the validators and the language lookup.</summary>
 public class ToolTests : IDisposable
 {
-    string cwd = Environment.CurrentDirectory;
-    string dir = Directory.CreateTempSubdirectory().FullName;
+    TempDir temp = new TempDir();
+    string dir;
 
     public ToolTests()
     {
-        Engine.Reset();
-        foreach (string s in new[] { "GGTYPE", "LANGUAGE_TYPE", "AD_VIDEO" }) Environment.SetEnvironmentVariable(s, null);
-        Directory.SetCurrentDirectory(dir);
+        Host.Reset(false);
+        dir = temp.dir;
     }
 
-    public void Dispose()
-    {
-        Directory.SetCurrentDirectory(cwd);
-        Directory.Delete(dir, true);
-    }
+    public void Dispose() { temp.Dispose(); }
 
     static LanguageManager Language(string languageType)
     {
