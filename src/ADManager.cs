@@ -47,11 +47,15 @@ public class ADManager : MonoBehaviour
     private void Awake()
     {
         print("===awake==");
-        // Only the first instance is kept. Later copies destroy their GameObject but still run the
-        // rest of Awake for that frame.
+        // Only the first instance is kept, and it clears the saved data when cleanData is ticked.
+        // Later copies destroy their GameObject but still run the rest of Awake for that frame.
         if (_instance == null)
         {
             _instance = this;
+            if (cleanData)
+            {
+                PlayerPrefs.DeleteAll();
+            }
         }
         else
         {
@@ -143,7 +147,7 @@ public class ADManager : MonoBehaviour
             if (hasInsert_Seconds)
             {
                 insertcount += Time.unscaledDeltaTime;
-                if (insertcount >= inserttime)
+                if (insertcount >= hasInsert_Seconds_time)
                 {
                     insertcount = 0;
                     showInsert();
@@ -152,7 +156,7 @@ public class ADManager : MonoBehaviour
         }
         // A copy of the keys is taken so that entries can be removed while iterating.
         List<Action> keys =new List<Action>(times.Keys);
-        for (int i = 0; i < times.Count; i++)
+        for (int i = 0; i < keys.Count; i++)
         {
 			Action keyi = (keys[i]);
 			float vi = times[ keys[i]];
@@ -160,8 +164,6 @@ public class ADManager : MonoBehaviour
             if (times[keys[i]] <= 0)
             {
                 keys[i]();
-                // Removing an entry shrinks times.Count while i still moves forward, so the entry
-                // after it waits until the next frame.
                 times.Remove(keys[i]);
             }
         }

@@ -118,8 +118,8 @@ public class AndroidMainfestScript
                     string[] arry = Regex.Split(strArr[i], fgf, RegexOptions.IgnoreCase);
                     if (arry.Length > 1)
                     {
-                        // The Android entry is replaced when the previous line mentions
-                        // applicationIdentifier, so the identifier inside that block is rewritten.
+                        // The Android entry is replaced only when the previous line mentions
+                        // applicationIdentifier, so only the identifier inside that block is rewritten.
                         if (arry[0].Equals("    Android") && totalStr.Contains("applicationIdentifier"))
                         {
                          
@@ -127,7 +127,7 @@ public class AndroidMainfestScript
                             // not only the one after the separator.
                             strArr[i] = strArr[i].Replace(arry[1], rpconent);
                         }
-                        else
+                        else if (!bjStr.Equals("    Android:"))
                         {
                             if (strArr[i] != "")
                             {

@@ -42,9 +42,8 @@ public class FillTriger : MonoBehaviour
             InGameUI.instance.ballScore.text = "" + this.transform.childCount.ToString();
 
 
-            // Winning needs strictly more children than n, so a count of exactly n is neither a
-            // win nor a loss and nothing fires.
-            if (transform.childCount > n && GameManager.instance.newBalList.Count == 0 && isFilReach == false)
+            // A count of n or more is a win, fewer is a loss.
+            if (transform.childCount >= n && GameManager.instance.newBalList.Count == 0 && isFilReach == false)
             {
                 InGameUI.instance.Invoke("particleComplete", 1.2f);
                 InGameUI.instance.Invoke("LevelCompleted", 2.2f);

@@ -56,7 +56,7 @@ public class LanguageManager : MonoBehaviour
         {
             UnityEngine.Object[] oArr = Resources.LoadAll(pathArr[j], typeof(Sprite));
             // The array is recreated per folder, so after the loop it holds only sprites from the
-            // last path, while ht gathers sprites from all folders.
+            // last path, while ht gathers sprites from all folders for changeEnglishImage.
             spriteArr = new Sprite[oArr.Length];
             for (int i = 0; i < oArr.Length; i++)
             {
@@ -234,14 +234,11 @@ public class LanguageManager : MonoBehaviour
         {
             return;
         }
-        // Only sprites from the last loaded folder are searched, matched by name alone.
-        for (int i = 0; i < spriteArr.Length; i++)
+        // The sprites of all four folders are searched, matched by name alone; ht holds the first
+        // one loaded under each name.
+        if (ht.Contains(img.sprite.name))
         {
-            if (spriteArr[i] != null && spriteArr[i].name.Equals(img.sprite.name))
-            {
-                img.sprite = spriteArr[i];
-                break;
-            }
+            img.sprite = (Sprite)ht[img.sprite.name];
         }
     }
 

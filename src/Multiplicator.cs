@@ -48,9 +48,8 @@ public class Multiplicator : MonoBehaviour
                     ballCount++;
                     GameManager.instance.count++;
                     Debug.Log("Count is:" + i);
-                    // The last entry of ballList is never picked, because the int Random.Range
-                    // excludes its maximum.
-                    GameObject newBall = Instantiate(GameManager.instance.ballList[Random.Range(0, GameManager.instance.ballList.Count - 1)], transform.position, Quaternion.identity);
+                    // The int Random.Range excludes its maximum, so Count picks from the whole list.
+                    GameObject newBall = Instantiate(GameManager.instance.ballList[Random.Range(0, GameManager.instance.ballList.Count)], transform.position, Quaternion.identity);
                     if (SoundManager.instance)
                         SoundManager.instance.playMySound(SoundManager.instance.ballCreate);
                     other.transform.parent = this.transform;

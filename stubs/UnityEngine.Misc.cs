@@ -97,6 +97,11 @@ namespace UnityEngine
             return values;
         }
         internal static void Clear() { values = new Dictionary<string, int>(); }
+        public static void DeleteAll()
+        {
+            Clear();
+            if (file != null) File.Delete(file);
+        }
         public static int GetInt(string key, int defaultValue = 0)
         {
             int v;
