@@ -16,7 +16,7 @@ public static class Scenes
     {
         hud.Clear();
         Resources.root = AppContext.BaseDirectory;
-        Engine.AddScene("Main", () => Main(demo));
+        Engine.AddScene("Main", () => MainScene(demo));
         // Level 1 ends with 24 in the container against 20 (won), level 2 with 6 against 10 (lost).
         Engine.AddScene("1", () => Level(5, 4, 3, 20));
         Engine.AddScene("2", () => Level(3, 2, 5, 10));
@@ -37,7 +37,7 @@ public static class Scenes
         return Obj(name, parent, active, shown).AddComponent<T>();
     }
 
-    static void Main(bool demo)
+    static void MainScene(bool demo)
     {
         ADManager ad = Add<ADManager>("ADManager");
         ad.Locale_area = Environment.GetEnvironmentVariable("LOCALE_AREA") == "CN" ? ADManager.gnhw.CN : ADManager.gnhw.EN;

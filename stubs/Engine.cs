@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public class Timer
+        internal class Timer
         {
             public MonoBehaviour owner;
             public string method;
@@ -32,8 +32,8 @@ namespace UnityEngine
         static int loading = -1;
         static bool building;
 
-        public static int sceneCount { get { return scenes.Count; } }
-        public static string sceneName { get { return scenes[sceneIndex].Key; } }
+        internal static int sceneCount { get { return scenes.Count; } }
+        internal static string sceneName { get { return scenes[sceneIndex].Key; } }
 
         /// <summary>Registers the next build scene: its name and the method that builds its objects.</summary>
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -72,7 +72,7 @@ namespace UnityEngine
             Flush();
         }
 
-        public static void LoadScene(int index) { loading = index; }
+        internal static void LoadScene(int index) { loading = index; }
 
         public static void Mouse(int button, bool held)
         {
