@@ -203,10 +203,10 @@ namespace UnityEngine
             if (go != null)
             {
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+                go.self = false;
+                Refresh(go);
                 foreach (Transform t in Tree(go.transform).ToList())
                 {
-                    t.gameObject.self = false;
-                    Refresh(t.gameObject);
                     t.gameObject.destroyed = true;
                     t.gameObject.components.ForEach(c => c.destroyed = true);
                     objects.Remove(t.gameObject);
@@ -220,8 +220,8 @@ namespace UnityEngine
             if (mb != null && mb.on) { mb.on = false; Call(mb, "OnDisable"); }
         }
 
-        /// <summary>Copies original with its children and components; an active copy gets Awake and OnEnable when refresh is set.</summary>
-        internal static GameObject Clone(GameObject original, Transform parent, bool refresh = true)
+        /// <summary>Copies original with its children and components, not yet awake.</summary>
+        internal static GameObject Clone(GameObject original, Transform parent)
         {
             GameObject go = new GameObject(parent == null ? original.name + "(Clone)" : original.name, original.transform.GetType());
             RectTransform rect = go.transform as RectTransform;
@@ -240,8 +240,7 @@ namespace UnityEngine
                 if (mb != null) mb.awoken = mb.started = mb.on = false;
                 go.components.Add(copy);
             }
-            foreach (Transform child in original.transform.children) Clone(child.gameObject, go.transform, false);
-            if (refresh) Refresh(go);
+            foreach (Transform child in original.transform.children) Clone(child.gameObject, go.transform);
             return go;
         }
 

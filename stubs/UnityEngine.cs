@@ -34,10 +34,13 @@ namespace UnityEngine
             GameObject go = o is Component c ? c.gameObject : (GameObject)o;
             go.keep = true;
         }
-        public static GameObject Instantiate(GameObject original) { return Engine.Clone(original, null); }
+        public static GameObject Instantiate(GameObject original)
+        {
+            return Instantiate(original, original.transform.position, original.transform.rotation);
+        }
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject go = Engine.Clone(original, null, false);
+            GameObject go = Engine.Clone(original, null);
             go.transform.position = position;
             go.transform.rotation = rotation;
             Engine.Refresh(go);
