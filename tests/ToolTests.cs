@@ -11,13 +11,8 @@ using Xunit;
 public class ToolTests : IDisposable
 {
     TempDir temp = new TempDir();
-    string dir;
 
-    public ToolTests()
-    {
-        Host.Reset(false);
-        dir = temp.dir;
-    }
+    public ToolTests() { Host.Reset(false); }
 
     public void Dispose() { temp.Dispose(); }
 
@@ -64,8 +59,8 @@ public class ToolTests : IDisposable
         Directory.CreateDirectory("proj");
         Directory.SetCurrentDirectory("proj");
         // The script joins its paths with backslashes, which name files beside the working directory here.
-        string manifest = dir + "/proj\\Assets\\Plugins\\Android\\AndroidManifest.xml";
-        string settings = dir + "/proj\\ProjectSettings\\ProjectSettings.asset";
+        string manifest = temp.dir + "/proj\\Assets\\Plugins\\Android\\AndroidManifest.xml";
+        string settings = temp.dir + "/proj\\ProjectSettings\\ProjectSettings.asset";
         File.WriteAllLines(manifest, new[] { "<meta-data android:name=\"Package_Name\" android:value=\"old.pkg\"/>",
             "<meta-data android:name=\"UMENG_APPKEY\" android:value=\"oldkey\"/>", "<activity android:screenOrientation=\"landscape\">" });
         File.WriteAllLines(settings, new[] { "  companyName: OldCo", "  productName: Old", "  applicationIdentifier:",
