@@ -230,6 +230,7 @@ public class ADManager : MonoBehaviour
         print("==showBanner==");
         AndroidJavaClass jc = new AndroidJavaClass(calssl);
         jc.CallStatic("showBanner");
+        jc.Dispose();
 
     }
 
@@ -240,6 +241,7 @@ public class ADManager : MonoBehaviour
     public void showVideo(ADCallback adc,int index)
     {
         action = null;
+        falsecb = null;
         print("==showVideo==");
         ADIndex = index;
         adcallback = adc;
@@ -282,6 +284,7 @@ public class ADManager : MonoBehaviour
     {
         action = action1;
         this.falsecb = falsecb;
+        adcallback = null;
         if (ggtype == 0)
         {
             onVideoComplete();

@@ -97,6 +97,15 @@ public class AdTests
         Assert.Equal(1, rewards);
         Assert.Equal(1, fails);
         Assert.True(Host.Logged("toast: No reward for not watching full video"));
+        // Each form of showVideo drops the other form's receiver.
+        Recorder closed = new Recorder();
+        ADManager._instance.showVideo(closed, 5);
+        Host.Play("wait 0.1");
+        Assert.Equal(new[] { "show 5", "close 5" }, closed.calls);
+        Assert.Equal(1, fails);
+        ADManager._instance.showVideo(() => rewards++, () => fails++);
+        Host.Play("wait 0.1");
+        Assert.Equal(2, closed.calls.Count);
 
         Host.Start("AD_VIDEO=fail", "LOCALE_AREA=CN");
         Recorder failed = new Recorder();
