@@ -3,8 +3,8 @@ using UnityEngine;
 public class LanguageConfig
 {
     /// <summary>
-    /// getLanguageText indexes this by the same row as languageArray, so it must be at least as
-    /// long when that branch runs.
+    /// getLanguageText indexes this by the same row as languageArray; rows past its end get the
+    /// English column.
     /// </summary>
     public static string[] arlarr = new string[] { };
 

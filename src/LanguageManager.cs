@@ -142,12 +142,14 @@ public class LanguageManager : MonoBehaviour
                     break;
                 }else
                 {
-                    if (languagetype==3)
+                    // Rows past the end of arlarr, and languages past the table's columns, get the
+                    // English column.
+                    if (languagetype==3 && i < LanguageConfig.arlarr.Length)
                     {
                         resultstr = LanguageConfig.arlarr[i];
                         break;
                     }
-                    resultstr = LanguageConfig.languageArray[i, languagetype];
+                    resultstr = LanguageConfig.languageArray[i, languagetype < LanguageConfig.languageArray.GetLength(1) ? languagetype : 2];
                     break;
                 }
                 

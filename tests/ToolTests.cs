@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -107,6 +108,26 @@ public class ToolTests : IDisposable
             Language(codeAndType[0].ToString());
             Assert.Equal(codeAndType[1], LanguageManager.getLanguageType());
             Assert.Equal("Player", LanguageManager.getLanguageText("Player"));
+        }
+
+        // A Chinese-authored build: languages without a column of their own get the English text.
+        FieldInfo changeType = typeof(LanguageManager).GetField("changeType", BindingFlags.NonPublic | BindingFlags.Static);
+        try
+        {
+            foreach (string code in new[] { "2", "10" })
+            {
+                Engine.Reset();
+                GameObject go = new GameObject("LanguageManager");
+                go.SetActive(false);
+                go.AddComponent<LanguageManager>().isChinese = true;
+                Environment.SetEnvironmentVariable("LANGUAGE_TYPE", code);
+                go.SetActive(true);
+                Assert.Equal("Player", LanguageManager.getLanguageText("玩家"));
+            }
+        }
+        finally
+        {
+            changeType.SetValue(null, 2);
         }
     }
 }
