@@ -56,17 +56,17 @@ public class InGameUI : MonoBehaviour
     {
 
         // Once the saved level reaches the last build index, the next scene is picked at random
-        // from indices 0 to count-2. Random.Range with int arguments excludes the maximum.
-        if (PlayerPrefs.GetInt("level", 0) >= SceneManager.sceneCountInBuildSettings - 1)
+        // from the levels, indices 1 to count-1; Random.Range with int arguments excludes the
+        // maximum.
+        if (PlayerPrefs.GetInt("level", 1) >= SceneManager.sceneCountInBuildSettings - 1)
         {
-            SceneManager.LoadScene(Random.Range(0, SceneManager.sceneCountInBuildSettings - 1));
+            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
             ADManager._instance.showInsert();
         }
         else
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
-            // The stored level grows by one with each advance. Note the default of 0 used in the
-            // check above differs from the default of 1 used here.
+            // The stored level grows by one with each advance, from the default of 1.
             PlayerPrefs.SetInt("level", PlayerPrefs.GetInt("level", 1) + 1);
             ADManager._instance.showInsert();
         }

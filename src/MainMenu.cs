@@ -13,7 +13,7 @@ public class MainMenu : MonoBehaviour
         // N.
         if (PlayerPrefs.GetInt("level", 1) >= SceneManager.sceneCountInBuildSettings - 1)
         {
-            SceneManager.LoadScene(Random.Range(0, SceneManager.sceneCountInBuildSettings - 1));
+            SceneManager.LoadScene(Random.Range(1, SceneManager.sceneCountInBuildSettings));
 
         }
         else

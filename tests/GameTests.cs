@@ -25,7 +25,7 @@ public class GameTests
         PlayerPrefs.SetInt("level", 3);
         Host.Boot();
         Host.Play("wait 0.5");
-        Assert.InRange(Engine.sceneIndex, 1, 2);
+        Assert.InRange(Engine.sceneIndex, 1, 3);
     }
 
     [Fact]
@@ -150,7 +150,7 @@ public class GameTests
         PlayerPrefs.SetInt("level", 3);
         Host.Play("click InGameUI OnNextButtonPress");
         Host.Play("wait 0.5");
-        Assert.InRange(Engine.sceneIndex, 1, 2);
+        Assert.InRange(Engine.sceneIndex, 1, 3);
     }
 
     [Fact]
