@@ -35,8 +35,9 @@ public class FileManager : MonoBehaviour
                 {
                     addht.Add(tstr, "");
                     // Each line is written in the same shape as a LanguageConfig.languageArray
-                    // entry, with an empty Chinese slot to fill in.
-                    string totalzifu = "{\"1.0\",\"\",\"" + tstr + "\"},";
+                    // entry, with an empty Chinese slot to fill in; the text is escaped as in a C#
+                    // string literal.
+                    string totalzifu = "{\"1.0\",\"\",\"" + tstr.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\"},";
                     FileManager.WriteFile("E:/languageconfig.txt", totalzifu);
                 }
             }
