@@ -17,10 +17,16 @@ public class ToolTests : IDisposable
 
     public void Dispose() { temp.Dispose(); }
 
-    static LanguageManager Language(string languageType)
+    /// <summary>A LanguageManager woken on a device with languageType, in a build authored in Chinese when isChinese.</summary>
+    static LanguageManager Language(string languageType, bool isChinese = false)
     {
         Environment.SetEnvironmentVariable("LANGUAGE_TYPE", languageType);
-        return new GameObject("LanguageManager").AddComponent<LanguageManager>();
+        GameObject go = new GameObject("LanguageManager");
+        go.SetActive(false);
+        LanguageManager manager = go.AddComponent<LanguageManager>();
+        manager.isChinese = isChinese;
+        go.SetActive(true);
+        return manager;
     }
 
     static GameObject Canvas(params string[] texts)
@@ -117,11 +123,7 @@ public class ToolTests : IDisposable
             foreach (string code in new[] { "2", "10" })
             {
                 Engine.Reset();
-                GameObject go = new GameObject("LanguageManager");
-                go.SetActive(false);
-                go.AddComponent<LanguageManager>().isChinese = true;
-                Environment.SetEnvironmentVariable("LANGUAGE_TYPE", code);
-                go.SetActive(true);
+                Language(code, true);
                 Assert.Equal("Player", LanguageManager.getLanguageText("玩家"));
             }
         }
