@@ -104,11 +104,10 @@ public class ADManager : MonoBehaviour
 		videoobj = transform.Find("Canvas").Find("ADTest").Find("videoTest").gameObject;
 		entergameCenter = transform.Find("Canvas").Find("ADTest").Find("gameCenterDialog").gameObject;
 
-		int ht = Screen.height;
 		float bannerH = banerobj.GetComponent<RectTransform>().rect.height;
 		// Pins the banner test object's centre half its height up, so its bottom edge sits at the
 		// screen's bottom.
-		banerobj.transform.position = new Vector3(banerobj.transform.position.x, ((float)bannerH / 2f), banerobj.transform.position.z);
+		banerobj.transform.position = new Vector3(banerobj.transform.position.x, bannerH / 2f, banerobj.transform.position.z);
         if (isGuoNei)
         {
             logoimg.SetActive(true);
@@ -158,9 +157,7 @@ public class ADManager : MonoBehaviour
         List<Action> keys =new List<Action>(times.Keys);
         for (int i = 0; i < keys.Count; i++)
         {
-			Action keyi = (keys[i]);
-			float vi = times[ keys[i]];
-            times[keyi] -= Time.unscaledDeltaTime;
+            times[keys[i]] -= Time.unscaledDeltaTime;
             if (times[keys[i]] <= 0)
             {
                 keys[i]();
