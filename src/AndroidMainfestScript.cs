@@ -86,10 +86,9 @@ public class AndroidMainfestScript
     public void ReplaceValue(string fpath, string bjStr, string bfStr, string afStr, string rpconent)
     {
         MonoBehaviour.print(rpconent);
-        string SceneNameStr = fpath;
-        if (File.Exists(SceneNameStr))
+        if (File.Exists(fpath))
         {
-            string[] strArr = File.ReadAllLines(SceneNameStr);
+            string[] strArr = File.ReadAllLines(fpath);
             for (int i = 0; i < strArr.Length; i++)
             {
                 if (strArr[i].Contains(bjStr))
@@ -97,18 +96,17 @@ public class AndroidMainfestScript
                     strArr[i] = replace(strArr[i], bjStr, bfStr, afStr, rpconent);
                 }
             }
-            File.WriteAllLines(SceneNameStr, strArr);
+            File.WriteAllLines(fpath, strArr);
         }
     }
 
     public void ReplaceValue1(string fpath, string bjStr, string fgf, string rpconent)
     {
         MonoBehaviour.print(rpconent);
-        string SceneNameStr = fpath;
-        string totalStr = "";
-        if (File.Exists(SceneNameStr))
+        string previousLine = "";
+        if (File.Exists(fpath))
         {
-            string[] strArr = File.ReadAllLines(SceneNameStr);
+            string[] strArr = File.ReadAllLines(fpath);
             for (int i = 0; i < strArr.Length; i++)
             {
                 if (strArr[i].Contains(bjStr))
@@ -120,7 +118,7 @@ public class AndroidMainfestScript
                     {
                         // The Android entry is replaced only when the previous line mentions
                         // applicationIdentifier, so only the identifier inside that block is rewritten.
-                        if (arry[0].Equals("    Android") && totalStr.Contains("applicationIdentifier"))
+                        if (arry[0].Equals("    Android") && previousLine.Contains("applicationIdentifier"))
                         {
                          
                             // String.Replace swaps every occurrence of the old value on the line,
@@ -138,9 +136,9 @@ public class AndroidMainfestScript
                     }
                 }
                 // Keeps the previous line so the next iteration can tell which block it is inside.
-                totalStr = strArr[i];
+                previousLine = strArr[i];
             }
-            File.WriteAllLines(SceneNameStr, strArr);
+            File.WriteAllLines(fpath, strArr);
         }
     }
     /// <summary>
@@ -162,12 +160,8 @@ public class AndroidMainfestScript
         string fstr1 = fstr.Substring((bfindex + bfStr.Length), (fstr.Length - (bfindex + bfStr.Length)));
 
         int afindex = fstr1.IndexOf(afStr);
-        string zstr = fstr1.Substring(0, afindex);
-        zstr = rpconent;
         string esr = fstr1.Substring(afindex, fstr1.Length - afindex);
 
-        string finalStr = zh + bfStr1 + zstr + esr;
-
-        return finalStr;
+        return zh + bfStr1 + rpconent + esr;
     }
 }
