@@ -51,7 +51,6 @@ public class LanguageManager : MonoBehaviour
         }
 
         string[] pathArr = new string[] { "chinese/Textures", "chinese/Textures/LevelIcon", "chinese/UI 2.0", "chinese/UI 2.0/2.0" };
-        int count = 0;
         for (int j = 0; j < pathArr.Length; j++)
         {
             UnityEngine.Object[] oArr = Resources.LoadAll(pathArr[j], typeof(Sprite));
@@ -60,7 +59,6 @@ public class LanguageManager : MonoBehaviour
             spriteArr = new Sprite[oArr.Length];
             for (int i = 0; i < oArr.Length; i++)
             {
-                count++;
                 spriteArr[i] = (Sprite)oArr[i];
 
                 string name = spriteArr[i].name;
@@ -165,13 +163,8 @@ public class LanguageManager : MonoBehaviour
     {
         // Compares the device language with the authored language and skips the work when they
         // match.
-        int changetype = 1;
-        if (changeType==2)
-        {
-            changetype = 2;
-        }
-        print(getLanguageType() + "+" + changetype);
-        if (getLanguageType() == changetype)
+        print(getLanguageType() + "+" + changeType);
+        if (getLanguageType() == changeType)
         {
             return;
         }
@@ -187,9 +180,7 @@ public class LanguageManager : MonoBehaviour
             }
             else if (ts[i].GetComponent<Image>())
             {
-                Image img = ts[i].GetComponent<Image>();
-                
-                changeEnglishImage(img);
+                changeEnglishImage(ts[i].GetComponent<Image>());
             }else if (ts[i].GetComponent<Button>() && ts[i].GetComponent<Button>().transition == Selectable.Transition.SpriteSwap)
             {
                 SpriteState ss = ts[i].GetComponent<Button>().spriteState;
