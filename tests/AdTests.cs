@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A1-A9: ADManager and the scripts beside it, against the Android stand-in.</summary>
+/// <summary>ADManager and the scripts beside it, against the Android stand-in.</summary>
 public class AdTests
 {
     const string Interstitial = "[android] interstitial ad shown";

@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G1-G10: the game, played on the example's scenes.</summary>
+/// <summary>The game, played on the example's scenes.</summary>
 public class GameTests
 {
     [Fact]

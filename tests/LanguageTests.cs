@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>L2-L4: the scripts that translate or show objects by the device language.</summary>
+/// <summary>The scripts that translate or show objects by the device language.</summary>
 public class LanguageTests
 {
     static Text Text(string name) { return GameObject.Find(name).GetComponent<Text>(); }

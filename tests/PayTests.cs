@@ -4,7 +4,7 @@ using com.unity3d.player;
 using UnityEngine;
 using Xunit;
 
-/// <summary>P1-P3 and D1: PayManager, the remove-ads objects and the Demo scene.</summary>
+/// <summary>PayManager, the remove-ads objects and the Demo scene.</summary>
 public class PayTests
 {
     /// <summary>Switches the billing stand-in to paid: it answers paySuccess(id).</summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>T1-T3 and L1: the editor helpers, the validators and the language lookup.</summary>
+/// <summary>The editor helpers, the validators and the language lookup.</summary>
 public class ToolTests : IDisposable
 {
     TempDir temp = new TempDir();

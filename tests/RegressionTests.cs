@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The mends of issue 4, each failing without it; A10 (cleanData) and A3's automatic interstitial among them.</summary>
-public class MendTests
+/// <summary>Faults fixed in the scripts, each test failing with the fault back in place; cleanData and the automatic interstitial among them.</summary>
+public class RegressionTests
 {
     [Fact]
     public void AutomaticInterstitialFollowsHasInsertSecondsTimeOutsideChina()
